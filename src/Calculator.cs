@@ -8,6 +8,8 @@ internal class Program
 {
     static void Main()
     {
+        Converter cv = new Converter();
+        cv.Run();
         Calculator c = new Calculator();
         c.Run();
     }

@@ -18,7 +18,7 @@ public class Converter
             string outputDirectoryPath = Directory.GetCurrentDirectory() + "\\" + wave + "\\";
             // 読込ファイルのパスデータ
             string inputFilePath = Directory.GetCurrentDirectory() + "\\" + wave + ".csv";
-            Console.WriteLine("now_open_csv : " + wave + ".scv");
+            Console.WriteLine("now_open_csv : " + wave + ".csv");
             // 読込ファイルを開く
             StreamReader sr = new StreamReader(inputFilePath, Encoding.GetEncoding("Shift_JIS"));
             // 先頭行を読みこんで捨てる
