@@ -92,7 +92,7 @@ public class Calculator
             string[] files = Directory.GetFiles(path);
             foreach(string file in files){
                 // Uses the text before the first dot of the file name as the unit label.
-                string filename = file.Split('\\').Last().Split('.')[0];
+                string filename = Path.GetFileName(file).Split('.')[0];
                 List<long> sizes = new List<long>();
                 List<long> hps = new List<long>();
                 StreamReader sr = new StreamReader(file, Encoding.GetEncoding("Shift_JIS"));
