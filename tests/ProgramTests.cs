@@ -46,7 +46,7 @@ public class ProgramTests
 
         Assert.Equal(new[] { "1000 100", "2000 300" }, File.ReadAllLines(Path.Combine(dir, "炎", "ドラゴン.txt"), Sjis));
         Assert.Equal(new[] { "1740 174", "1800 181" }, File.ReadAllLines(Path.Combine(dir, "炎", "スライム.txt"), Sjis));
-        // Directory.GetFiles gives the units in no set order, so both sides are sorted.
+        // Directory.GetFiles gives the units in no set order, so the lines read are sorted.
         Assert.Equal(new[] { "サラマンダー 1500 150", "スライム 1740 174", "ドラゴン 2000 300" },
             File.ReadAllLines(Path.Combine(dir, "Actual", "炎.txt")).OrderBy(l => l, StringComparer.Ordinal));
         Assert.Equal(new[] { "サラマンダー 1500 150", "スライム 1750 176", "ドラゴン 1750 250" },
