@@ -115,8 +115,12 @@ public class Calculator
                 string str = filename + " " + closestSize.ToString() + " " + hpOfClosestSize.ToString();
                 sw[0].WriteLine(str);
                 str = filename;
+                // An empty file cannot be fitted either. It writes "0 0", as in Actual.
+                if(sizes.Count() == 0){
+                    str = str + " 0 0";
+                }
                 // A lone data point cannot be fitted. It is written at its own size, not at 1750.
-                if(sizes.Count() == 1){
+                else if(sizes.Count() == 1){
                     str = str + " " + sizes[0].ToString() + " " + hps[0].ToString();
                 }
                 else{

@@ -28,6 +28,9 @@ public class ProgramTests
             + Row("サラマンダー", "1500", "150") + "\r\n"
             + Row("スライム", "1740", "174") + "\r\n"
             + Row("スライム", "1800", "181") + "\r\n", Sjis);
+        // A unit file with no lines has no points to fit.
+        Directory.CreateDirectory(Path.Combine(dir, "闇"));
+        File.WriteAllText(Path.Combine(dir, "闇", "空.txt"), "");
 
         string before = Environment.CurrentDirectory;
         TextWriter console = Console.Out;
@@ -52,6 +55,8 @@ public class ProgramTests
         Assert.Equal(new[] { "サラマンダー 1500 150", "スライム 1750 176", "ドラゴン 1750 250" },
             File.ReadAllLines(Path.Combine(dir, "Calc", "炎.txt")).OrderBy(l => l, StringComparer.Ordinal));
         Assert.Empty(File.ReadAllLines(Path.Combine(dir, "Calc", "水.txt")));
+        Assert.Equal(new[] { "空 0 0" }, File.ReadAllLines(Path.Combine(dir, "Actual", "闇.txt")));
+        Assert.Equal(new[] { "空 0 0" }, File.ReadAllLines(Path.Combine(dir, "Calc", "闇.txt")));
         Assert.Contains("ドラゴン　　　　　　　　-> ok", output.ToString());
         Directory.Delete(dir, true);
     }
