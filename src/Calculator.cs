@@ -112,6 +112,7 @@ public class Calculator
                         hpOfClosestSize = line[1];
                     }
                 }
+                sr.Close();
                 string str = filename + " " + closestSize.ToString() + " " + hpOfClosestSize.ToString();
                 sw[0].WriteLine(str);
                 str = filename;

@@ -50,6 +50,7 @@ public class Converter
                 }
                 sw.Close();
             }
+            sr.Close();
         }
         return;
     }
