@@ -31,17 +31,16 @@ public class LeastSquaresMethod{
         cov = covariance(sizes, hps);
         // Slope is the population covariance over the population variance. Both divide by n, so n
         // cancels. At least two different sizes are needed, or the variance is zero.
-        double a = cov / (rx * rx + 0.0);
+        double a = cov / (rx * rx);
         double b = my - a * mx;
         return new Tuple<double, double>(a, b);
     }
     double standard_deviation(List<long> sizes){
         double sum = 0.0;
         foreach(long size in sizes){
-            double x = (double) size;
-            sum += (x-mx) * (x-mx);
+            sum += (size-mx) * (size-mx);
         }
-        sum /= (double)sizes.Count() + 0.0;
+        sum /= sizes.Count();
         sum = Math.Sqrt(sum);
         return sum;
     }
@@ -50,7 +49,7 @@ public class LeastSquaresMethod{
         for(int i = 0; i < sizes.Count(); i++){
             sum += (sizes[i] - mx) * (hps[i] - my);
         }
-        sum /= (double)sizes.Count() + 0.0;
+        sum /= sizes.Count();
         return sum;
     }
 };
