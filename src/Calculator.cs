@@ -17,7 +17,7 @@ internal class Program
 // Least Squares Method
 public class LeastSquaresMethod{
     double mx = 0.0,my = 0.0;
-    double rx = 0.0;
+    double sx = 0.0;
     double cov = 0.0;
     /// <summary>
     /// Fits hp = a * size + b by least squares and returns (a, b). With sizes 1000 and 2000 and HPs
@@ -27,11 +27,11 @@ public class LeastSquaresMethod{
         mx = sizes.Average();
         my = hps.Average();
         // The means must be set before these helpers run, because both read mx and my.
-        rx = standard_deviation(sizes);
+        sx = standard_deviation(sizes);
         cov = covariance(sizes, hps);
         // Slope is the population covariance over the population variance. Both divide by n, so n
         // cancels. At least two different sizes are needed, or the variance is zero.
-        double a = cov / (rx * rx);
+        double a = cov / (sx * sx);
         double b = my - a * mx;
         return new Tuple<double, double>(a, b);
     }
