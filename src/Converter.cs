@@ -25,9 +25,9 @@ public class Converter
             sr.ReadLine();
 
             while(sr.Peek() >= 0){
-                string[] rows = sr.ReadLine().Split(',');
+                string[] columns = sr.ReadLine().Split(',');
                 string str = "";
-                string filename = rows[0];
+                string filename = columns[0];
                 // 出力先が存在しなければ作成
                 string outputFilePath = outputDirectoryPath + filename + ".txt";
                 if(!File.Exists(outputFilePath)){
@@ -37,14 +37,14 @@ public class Converter
                 // 出力準備
                 StreamWriter sw = new StreamWriter(outputFilePath, true, Encoding.GetEncoding("Shift_JIS"));
                 // 値計算
-                string size = rows[9];
-                string hp = rows[10];
+                string size = columns[9];
+                string hp = columns[10];
                 str = size + " " + hp;
 
                 sw.WriteLine(str);
-                if(rows[12] != ""){
-                    size = rows[12];
-                    hp = rows[13];
+                if(columns[12] != ""){
+                    size = columns[12];
+                    hp = columns[13];
                     str = size + " " + hp;
                     sw.WriteLine(str);
                 }
