@@ -31,10 +31,10 @@ public class Converter
                 // 出力先が存在しなければ作成
                 string outputFilePath = outputDirectoryPath + filename + ".txt";
                 if(!File.Exists(outputFilePath)){
-                    // Shift_JIS output matches the encoding the calculator reads with.
                     File.Create(outputFilePath).Close();
                 }
                 // 出力準備
+                // Shift_JIS output matches the encoding the calculator reads with.
                 StreamWriter sw = new StreamWriter(outputFilePath, true, Encoding.GetEncoding("Shift_JIS"));
                 // 値計算
                 string size = columns[9];
